@@ -81,6 +81,8 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
             {
                 m_appSettings |= setting;
             }
+
+            WriteApplicationSettings();
         }
 
         public bool IsAppSetting(ApplicationSettings setting)
@@ -236,16 +238,17 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
         #region ISimconnectable
         public void Connect()
         {
+            m_simconnectClient.Connect();
         }
 
         public string AircraftFolderPath
         {
-            get { return ""; }
+            get { return m_sim.AddonsPath + "\\" + m_aircraft.Folder; }
         }
 
         public string PanelFolderPath
         {
-            get { return ""; }
+            get { return m_sim.AddonsPath + "\\" + m_aircraft.PanelFolder; }
         }
 
         #endregion

@@ -169,10 +169,8 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
         {
             bool swap = false;
             FileSwapper swapper = new FileSwapper();
-            ISwappable panelSwap = new PanelSwapper(m_config.Sim.AddonsPath
-                + "\\" + m_config.Aircraft.PanelFolder, m_currentType);
-            ISwappable gpsSwap = new GpsIniSwapper(m_config.Sim.AddonsPath
-                + "\\" + m_config.Aircraft.Folder, m_currentType);
+            ISwappable panelSwap = new PanelSwapper(m_config.PanelFolderPath, m_currentType);
+            ISwappable gpsSwap = new GpsIniSwapper(m_config.AircraftFolderPath, m_currentType);
             swap = swapper.SwapPanels(panelSwap, gpsSwap);
             if (swap)
             {
