@@ -81,8 +81,13 @@ namespace _C182Configurator
             }
         }
 
+        /// <summary>
+        /// Polling stops first, so that a button still held cannot take the place of "" before
+        /// the dialog closes.
+        /// </summary>
         private void button_Clear_Click(object sender, EventArgs e)
         {
+            pollTimer.Enabled = false;
             setAssignment("");
         }
 

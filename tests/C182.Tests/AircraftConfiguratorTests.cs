@@ -181,5 +181,66 @@ namespace C182.Tests
                 () => Ui.Find<ScreenGPS>(m_form, "ScreenGPS") == null && Ui.Find<Panel>(m_form, "panelMain").Visible);
         }
         #endregion
+
+        #region Rules
+        [Fact]
+        public void Swappers_NameTheFilesOfEachUnit()
+        {
+            Assert.Equal(new[] { "p\\panel_f1_gns_430.cfg", "p\\panel.cfg", "p\\panel_default.cfg" },
+                new[] { new PanelSwapper("p", PanelType.F1430).SourceFilePath, new PanelSwapper("p", PanelType.F1430).TargetFilePath,
+                    new PanelSwapper("p", PanelType.None).SourceFilePath });
+            Assert.Equal(new[] { "a\\f1gns_dual.ini", "a\\f1gns.ini", "a\\f1gtn_default.ini", "a\\f1gtn.ini", "", "" },
+                new[] { new GpsIniSwapper("a", PanelType.F1DualGns).SourceFilePath, new GpsIniSwapper("a", PanelType.F1DualGns).TargetFilePath,
+                    new GpsIniSwapper("a", PanelType.F1650).SourceFilePath, new GpsIniSwapper("a", PanelType.F1650).TargetFilePath,
+                    new GpsIniSwapper("a", PanelType.Rxp530).SourceFilePath, new GpsIniSwapper("a", PanelType.Rxp530).TargetFilePath });
+        }
+
+        /// <summary>
+        /// The gps line: reading stops at a blank line, "f1" is the 650, and a unit the screen
+        /// does not list shows as DEFAULT.
+        /// </summary>
+        [Fact]
+        public void GpsLine_IsReadUpToBlankLineWithShortFormsAndDefault()
+        {
+            Configurator config = new Configurator(new Sim("Cessna182"), new Aircraft("C182", "SELROMEX_C182"));
+            File.WriteAllText(AcCfg, "gps = f1\r\n\r\ngps=rxp530\r\n");
+            Assert.True(Ui.Find<RadioButton>(new ScreenGPS(config), "rBf1650").Checked);
+            File.WriteAllText(AcCfg, "gps=Kln90B\r\n");
+            Assert.True(Ui.Find<RadioButton>(new ScreenGPS(config), "rBdefault").Checked);
+        }
+
+        /// <summary>
+        /// The UI line: the first one is read; saving rewrites every one and keeps the others,
+        /// or adds one to a new file. Unsetting twice leaves the setting off.
+        /// </summary>
+        [Fact]
+        public void UiLine_IsReadAndRewritten()
+        {
+            File.WriteAllText(AcCfg, "ui=Confirmations, AutoReturn\r\nUI=None\r\ngps=F1750\r\n");
+            Configurator config = new Configurator(new Sim("Cessna182"), new Aircraft("C182", "SELROMEX_C182"));
+            Assert.True(config.Initialize(IntPtr.Zero));
+            Assert.True(config.IsAppSetting(ApplicationSettings.AutoReturn));
+            config.SetAppSettings(ApplicationSettings.Confirmations, true);
+            config.SetAppSettings(ApplicationSettings.Confirmations, true);
+            Assert.Equal("UI=AutoReturn\r\nUI=AutoReturn\r\ngps=F1750\r\n", File.ReadAllText(AcCfg));
+
+            File.Delete(AcCfg);
+            config.SetAppSettings(ApplicationSettings.Confirmations);
+            Assert.Equal("UI=Confirmations, AutoReturn\r\n", File.ReadAllText(AcCfg));
+        }
+
+        [Fact]
+        public void Gps_Ok_WithMissingTarget_ChangesNothing()
+        {
+            File.Delete(Path.Combine(AircraftFolder, "f1gtn.ini"));
+            Run(Ui.Click(Named("bGPS")),
+                Ui.Click(Named("rBf1")),
+                Ui.Click(Named("rBf1750")),
+                Ui.Click(Named("bOK")),
+                Ui.Answer("Can't find a target file"));
+            Assert.Equal("stand-in panel.cfg", Read("panel/panel.cfg"));
+            Assert.Equal("gps=rxp530\r\nUI=Confirmations\r\n", File.ReadAllText(AcCfg));
+        }
+        #endregion
     }
 }

@@ -178,6 +178,85 @@ namespace C182.Tests
         {
             return parts.SelectMany(part => part as Func<bool>[] ?? new[] { (Func<bool>)part }).ToArray();
         }
+        [Fact]
+        public void Save_WritesFsxAndRemappedP3dConfigAndTellsSim()
+        {
+            Environment.SetEnvironmentVariable("SIMCONNECT_STANDIN_LOG", m_log);
+            Run(Steps(
+                Flaps(),
+                Ui.Do(() => File.WriteAllText(m_controllers, File.ReadAllText(m_controllers).Replace("Slider=65535|", "Slider=65535|3"))),
+                Assign(ApNav, Keys.None, "joystick:0:3"),
+                Ui.Click(() => Ui.Find<Button>(m_window, "button_OK")),
+                new Func<bool>(() => m_window.Text == "C182 Input Configurator" && !Ui.Find<Button>(m_window, "button_OK").Enabled)));
+
+            string[] fsx = File.ReadAllLines(FsxConfig);
+            string[] p3d = File.ReadAllLines(P3dConfig);
+            Assert.Equal(7 + 1 + 26, fsx.Length);
+            Assert.Equal(new[] { "Elevator Trim=joystick:0:DISABLED:0", "Flaps Lever=joystick:1:YAxis:1", "", "AP ON=", "AP NAV=joystick:0:3" },
+                new[] { fsx[0], fsx[FlapsLever], fsx[7], fsx[8 + ApOn], fsx[8 + ApNav] });
+            Assert.Equal(new[] { "Elevator Trim=joystick:1:DISABLED:0", "Flaps Lever=joystick:0:YAxis:1", "", "AP ON=", "AP NAV=joystick:1:3" },
+                new[] { p3d[0], p3d[FlapsLever], p3d[7], p3d[8 + ApOn], p3d[8 + ApNav] });
+            Assert.Equal(new[] { "#0x00012152" }, File.ReadAllLines(m_log));
+        }
+
+        [Fact]
+        public void Restart_ShowsSavedRows()
+        {
+            Run(Steps(
+                Flaps(),
+                Assign(ApOn, Keys.Alt | Keys.F5, "Alt+F5"),
+                Ui.Click(() => Ui.Find<Button>(m_window, "button_OK")),
+                new Func<bool>(() => m_window.Text == "C182 Input Configurator")));
+            Run(() => (string)Axes[1, FlapsLever].Value == "2: Throttle Quadrant" && (string)Axes[2, FlapsLever].Value == "YAxis"
+                && (bool)Axes[3, FlapsLever].Value && Shortcut(ApOn) == "Alt+F5");
+        }
+
+        [Fact]
+        public void Closing_WithUnsavedChanges_AsksFirst()
+        {
+            Run(Flaps(),
+                Ui.Do(() => m_window.BeginInvoke((MethodInvoker)m_window.Close)),
+                Ui.Answer("Changes are not saved. Do you want to exit?", "No"),
+                Ui.Do(() => Assert.True(m_window.Visible)));
+        }
+
+        [Fact]
+        public void Help_OpensHelpWindow()
+        {
+            Run(Ui.Do(() => Ui.Find<MenuStrip>(m_window, "menuStrip").Items["helpToolStripMenuItem"].PerformClick()),
+                () => Ui.Open<_C182Configurator.Help>() != null);
+        }
+        #endregion
+
+        #region Rules
+        /// <summary>
+        /// A saved row whose controller is no longer attached falls back to the default row.
+        /// </summary>
+        [Fact]
+        public void Load_RowOfMissingController_FallsBackToDefault()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FsxConfig));
+            File.WriteAllLines(FsxConfig, new[] { "Flaps Lever=joystick:5:YAxis:1", "Cockpit Heat=joystick:1:Throttle:0" });
+            Run(() => Axis(FlapsLever).ToString() == "Flaps Lever=joystick:0:DISABLED:0"
+                && Axis(6).ToString() == "Cockpit Heat=joystick:1:Throttle:0");
+        }
+
+        [Fact]
+        public void Lines_AreWrittenAndReadBack()
+        {
+            AxisProperties.addController("1: Flight Yoke", 0);
+            AxisProperties.addController("2: Throttle Quadrant", 1);
+            AxisProperties axis = new AxisProperties("Flaps Lever", 0) { JoyName = "2: Throttle Quadrant", AxisID = "Slider", Invert = true };
+            AxisProperties read = new AxisProperties(axis.ToString());
+            Assert.Equal(new object[] { "Flaps Lever", "1", "2: Throttle Quadrant", "Slider", true },
+                new object[] { read.Function, read.JoyID, read.JoyName, read.AxisID, read.Invert });
+
+            foreach (string shortcut in new[] { "", "Ctrl+Alt+Shift+D1", "joystick:1:12" })
+            {
+                KeyProperties key = new KeyProperties(new KeyProperties("Magneto Inc.", shortcut).ToString());
+                Assert.Equal(new[] { "Magneto Inc.", shortcut }, new[] { key.Function, key.Shortcut });
+            }
+        }
         #endregion
     }
 }
