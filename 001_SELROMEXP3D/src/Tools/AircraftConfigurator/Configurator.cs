@@ -95,8 +95,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
         private bool TestAircraftPath()
         {
             // Expected layout: AddonsPath\<aircraft folder>\aircraft.cfg.
-            string aircraftCfgFile = m_sim.AddonsPath + "\\" + m_aircraft.Folder +
-                    "\\aircraft.cfg";
+            string aircraftCfgFile = AircraftFolderPath + "\\aircraft.cfg";
 
             bool found = File.Exists(aircraftCfgFile);
 
