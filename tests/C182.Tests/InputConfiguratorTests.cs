@@ -14,7 +14,7 @@ namespace C182.Tests
     /// </summary>
     public class InputConfiguratorTests
     {
-        const int FlapsLever = 3, ApOn = 8, ApHdg = 9, ApNav = 10;
+        const int RudderTrim = 1, FlapsLever = 3, ApOn = 8, ApHdg = 9, ApNav = 10;
         static readonly string Saved = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/SELROMEX";
         static readonly string FsxConfig = Saved + "/FSX/Cessna182/axisConfig.cfg";
         static readonly string P3dConfig = Saved + "/P3D/Cessna182/axisConfig.cfg";
@@ -149,7 +149,14 @@ namespace C182.Tests
                 Ui.Do(() => Assert.True(Ui.Find<Button>(m_window, "button_OK").Enabled)),
                 () => Axis(FlapsLever).AxisValue == 75,
                 Ui.Do(() => File.WriteAllText(m_controllers, File.ReadAllText(m_controllers).Replace("Y=16384", "Y=655"))),
-                () => Axis(FlapsLever).AxisValue == 99);
+                () => Axis(FlapsLever).AxisValue == 99,
+                Ui.Do(() =>
+                {
+                    Axes.CurrentCell = Axes[1, RudderTrim];
+                    Axes.BeginEdit(true);
+                    Axes.CurrentCell = Axes[0, RudderTrim];
+                    Assert.Equal("1: Flight Yoke", Axis(RudderTrim).JoyName);
+                }));
         }
 
         [Fact]
