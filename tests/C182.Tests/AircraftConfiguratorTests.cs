@@ -112,6 +112,8 @@ namespace C182.Tests
                 Ui.Click(Named("bGPS")),
                 Ui.Click(Named("rBf1")),
                 Ui.Click(Named("rBf1750")),
+                Ui.Click(Named("rBdefault")),
+                Ui.Click(Named("rBf1")),
                 Ui.Click(Named("bOK")),
                 Ui.Answer("The changes will take effect after the next time you run Prepar3D."));
             Assert.Equal("stand-in panel_f1_750.cfg", Read("panel/panel.cfg"));

@@ -144,6 +144,8 @@ namespace C182.Tests
         [Fact]
         public void Axis_ChangeMarksConfigAndPreviewFollowsController()
         {
+            // A control used off its own thread then throws, so a preview that does stops.
+            Control.CheckForIllegalCrossThreadCalls = true;
             Run(Flaps(),
                 Ui.Do(() => Assert.Equal("* C182 Input Configurator", m_window.Text)),
                 Ui.Do(() => Assert.True(Ui.Find<Button>(m_window, "button_OK").Enabled)),
@@ -237,15 +239,21 @@ namespace C182.Tests
 
         #region Rules
         /// <summary>
-        /// A saved row whose controller is no longer attached falls back to the default row.
+        /// A saved row whose controller is no longer attached falls back to the default row; a
+        /// button of such a controller is saved again as it is.
         /// </summary>
         [Fact]
         public void Load_RowOfMissingController_FallsBackToDefault()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FsxConfig));
-            File.WriteAllLines(FsxConfig, new[] { "Flaps Lever=joystick:5:YAxis:1", "Cockpit Heat=joystick:1:Throttle:0" });
-            Run(() => Axis(FlapsLever).ToString() == "Flaps Lever=joystick:0:DISABLED:0"
-                && Axis(6).ToString() == "Cockpit Heat=joystick:1:Throttle:0");
+            File.WriteAllLines(FsxConfig, new[] { "Flaps Lever=joystick:5:YAxis:1", "Cockpit Heat=joystick:1:Throttle:0", "", "AP NAV=joystick:5:3" });
+            Run(Steps(
+                new Func<bool>(() => Axis(FlapsLever).ToString() == "Flaps Lever=joystick:0:DISABLED:0"
+                    && Axis(6).ToString() == "Cockpit Heat=joystick:1:Throttle:0"),
+                Flaps(),
+                Ui.Click(() => Ui.Find<Button>(m_window, "button_OK")),
+                new Func<bool>(() => m_window.Text == "C182 Input Configurator")));
+            Assert.Equal("AP NAV=joystick:5:3", File.ReadAllLines(P3dConfig)[8 + ApNav]);
         }
 
         [Fact]

@@ -70,11 +70,11 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
         {
             if (unset == true)
             {
-                // The check stops XOR from turning on a flag that was clear. For example,
+                // Only the flags of setting are cleared; the others keep their state. For example,
                 // unsetting Confirmations twice clears it and then leaves it cleared.
                 if (IsAppSetting(setting) == true)
                 {
-                    m_appSettings ^= setting;
+                    m_appSettings &= ~setting;
                 }
             }
             else

@@ -247,10 +247,27 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
         {
             // Model buttons are shown only while their group button is selected.
             rBrxp430.Visible = rBrxp530.Visible = rBrxpDual.Visible = rBrxp.Checked;
+            if (rBrxp.Checked)
+            {
+                // A model button keeps its check while its group is hidden: the one still
+                // checked becomes the current type again.
+                rBrxp430_CheckedChanged(rBrxp430, e);
+                rBrxp530_CheckedChanged(rBrxp530, e);
+                rBrxpDual_CheckedChanged(rBrxpDual, e);
+            }
         }
         void rBf1_CheckedChanged(object sender, EventArgs e)
         {
             rBf1650.Visible = rBf1750.Visible = rBf1DualGtn.Visible = rBf1430.Visible = rBf1530.Visible = rBf1DualGns.Visible = rBf1.Checked;
+            if (rBf1.Checked)
+            {
+                rBf1650_CheckedChanged(rBf1650, e);
+                rBf1750_CheckedChanged(rBf1750, e);
+                rBf1DualGtn_CheckedChanged(rBf1DualGtn, e);
+                rBf1430_CheckedChanged(rBf1430, e);
+                rBf1530_CheckedChanged(rBf1530, e);
+                rBf1DualGns_CheckedChanged(rBf1DualGns, e);
+            }
         }
         void rBrxp430_CheckedChanged(object sender, EventArgs e)
         {
