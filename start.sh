@@ -13,14 +13,14 @@ case "${1:-}" in
         sim=$(mktemp -d)/Prepar3D
         cp -r "$root/stubs/Prepar3D" "$sim"
         tool="$sim/SELROMEX/Tools/Cessna182"
-        cp -r "$root/001_SELROMEXP3D/src/bin/Debug/net48/." "$tool"
+        cp -r "$root/SELROMEXP3D/src/bin/Debug/net48/." "$tool"
         echo "Stand-in simulator folder: $sim"
         cd "$tool"
         exec mono C182AircraftConfigurator.exe
         ;;
     input)
         export DIRECTINPUT_STANDIN="${DIRECTINPUT_STANDIN-$root/stubs/DirectInput/controllers.txt}"
-        cd "$root/002_C182Configurator/src/bin/Debug/net48"
+        cd "$root/C182Configurator/src/bin/Debug/net48"
         exec mono C182Configurator.exe
         ;;
     *)
