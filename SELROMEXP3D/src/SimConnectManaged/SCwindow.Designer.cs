@@ -45,7 +45,7 @@ namespace SELROMEX.P3D.SimConnectManaged
             this.ClientSize = new System.Drawing.Size(390, 265);
             this.Controls.Add(this.rTbox);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-            this.Name = "Form1";
+            this.Name = "SCwindow";
             this.ShowIcon = false;
             this.Text = "SimConnect Managed";
             this.ResumeLayout(false);

@@ -6,7 +6,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
     /// </summary>
     public class GpsIniSwapper : ISwappable
     {
-        #region	Members member variables
+        #region Member variables
 
         private readonly string m_aircraftFolderPath;
         private string m_sourceGpsIniFileName;

@@ -54,7 +54,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
                                 // "rxp530" after TrimStart, which maps to Rxp530. Trailing spaces
                                 // are kept, so "rxp530 " falls through to Default. With no '=',
                                 // IndexOf gives -1 and the whole line is parsed.
-                                m_currentType = GetType(s.Substring(s.IndexOf(m_settingsDelim) + 1).TrimStart());
+                                m_currentType = GetPanelType(s.Substring(s.IndexOf(m_settingsDelim) + 1).TrimStart());
                             }
                         }
                     }
@@ -136,7 +136,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
         /// read back correctly. "rxp" and "f1" are short forms for the 430 and 650 models. Unknown
         /// text gives Default.
         /// </summary>
-        PanelType GetType(string s)
+        PanelType GetPanelType(string s)
         {
             PanelType t = PanelType.Default;
             switch (s.ToLower())
@@ -365,7 +365,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
             rBrxp530 = new RadioButtonCustom(components);
             rBrxpDual = new RadioButtonCustom(components);
             rBrxp430 = new RadioButtonCustom(components);
-            panel1 = new Panel();
+            panelPicture = new Panel();
             pGroup1 = new Panel();
             rBf1 = new RadioButtonCustom(components);
             rBrxp = new RadioButtonCustom(components);
@@ -382,7 +382,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
             // panelCenter
             panelCenter.BackColor = Color.FromArgb(40, 40, 40);
             panelCenter.Controls.Add(pGroup2);
-            panelCenter.Controls.Add(panel1);
+            panelCenter.Controls.Add(panelPicture);
             panelCenter.Controls.Add(pGroup1);
             panelCenter.Controls.Add(lGPS);
             panelCenter.Dock = DockStyle.Fill;
@@ -534,12 +534,12 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
             rBrxp430.UseVisualStyleBackColor = false;
             rBrxp430.Visible = false;
             rBrxp430.CheckedChanged += new EventHandler(rBrxp430_CheckedChanged);
-            // panel1
-            panel1.BackgroundImage = Properties.Resources.gps;
-            panel1.Location = new Point(23, 250);
-            panel1.Name = "panel1";
-            panel1.Size = new Size(256, 96);
-            panel1.TabIndex = 11;
+            // panelPicture
+            panelPicture.BackgroundImage = Properties.Resources.gps;
+            panelPicture.Location = new Point(23, 250);
+            panelPicture.Name = "panelPicture";
+            panelPicture.Size = new Size(256, 96);
+            panelPicture.TabIndex = 11;
             // pGroup1
             pGroup1.Controls.Add(rBf1);
             pGroup1.Controls.Add(rBrxp);
@@ -662,7 +662,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
         private Button bOK;
         private Panel panelBottom;
         private Panel pGroup1;
-        private Panel panel1;
+        private Panel panelPicture;
         private RadioButtonCustom rBdefault;
         private RadioButtonCustom rBrxp;
         private RadioButtonCustom rBf1;

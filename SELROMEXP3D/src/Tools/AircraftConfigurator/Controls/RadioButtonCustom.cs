@@ -15,17 +15,17 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.Controls
         public RadioButtonCustom()
         {
             InitializeComponent();
-            ini();
+            Init();
         }
 
         public RadioButtonCustom(System.ComponentModel.IContainer container)
         {
             container.Add(this);
             InitializeComponent();
-            ini();
+            Init();
         }
 
-        private bool ini()
+        private bool Init()
         {
             this.ForeColor = ms_colorFore;
             
