@@ -49,9 +49,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
         /// </summary>
         public bool Initialize(IntPtr windowHandle)
         {
-            bool ok = false;
-
-            ok = this.TestAircraftPath();
+            bool ok = this.TestAircraftPath();
 
             if (ok == true)
             {

@@ -23,11 +23,9 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
         /// </summary>
         public bool SwapPanels(ISwappable panelData, ISwappable gpsIniData = null)
         {
-            bool isSuccessful = false;
-
             bool hasGpsIni = gpsIniData != null;
 
-            isSuccessful = Validate(panelData);
+            bool isSuccessful = Validate(panelData);
             if (isSuccessful && hasGpsIni)
                 isSuccessful = Validate(gpsIniData);
             if (isSuccessful)
@@ -68,10 +66,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
 
         private bool Validate(ISwappable data)
         {
-            string sourceFilePath = null;
-            string targetFilePath = null;
-
-            sourceFilePath = data.SourceFilePath;
+            string sourceFilePath = data.SourceFilePath;
             // An empty source path means there is nothing to copy, which counts as success.
             if (sourceFilePath == string.Empty)
                 // There also are variants without Gps File
@@ -84,7 +79,7 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator
                 return false;
             }
 
-            targetFilePath = data.TargetFilePath;
+            string targetFilePath = data.TargetFilePath;
             // The target must already exist, so this only replaces a file and never creates one in
             // a wrong folder.
             if (!File.Exists(targetFilePath))

@@ -167,11 +167,10 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
         /// </summary>
         bool SwapFiles()
         {
-            bool swap = false;
             FileSwapper swapper = new FileSwapper();
             ISwappable panelSwap = new PanelSwapper(m_config.PanelFolderPath, m_currentType);
             ISwappable gpsSwap = new GpsIniSwapper(m_config.AircraftFolderPath, m_currentType);
-            swap = swapper.SwapPanels(panelSwap, gpsSwap);
+            bool swap = swapper.SwapPanels(panelSwap, gpsSwap);
             if (swap)
             {
                 // With confirmations on, the user is asked only while connected. Otherwise an
@@ -198,7 +197,6 @@ namespace SELROMEX.P3D.Tools.AircraftConfigurator.C182
                     // exists.
                     m_config.SimConnectClient.ReloadAircraft();
                 }
-                swap = true;
             }
             return swap;
         }
